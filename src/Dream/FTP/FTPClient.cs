@@ -19,6 +19,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 	public abstract class FTPClient
 	{
         private NetworkStream nts;
+        private StreamReader reader; //コントロール通信用の受信リーダー
         private TcpClient tcp;
         private FTPInfo finfo;
 
@@ -67,7 +68,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             {
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                 System.Reflection.MethodBase.GetCurrentMethod().Name,
-                                Logger.ERROR, e, false);
+                                Logger.LOG_LEVEL_ERROR, e, false);
                 response.setResponse("600 " + e.Message + "\r\n");
                 return response;
             }
@@ -97,7 +98,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             {
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
-                               Logger.ERROR, e, false);
+                               Logger.LOG_LEVEL_ERROR, e, false);
                 response.setResponse("600 " + e.Message + "\r\n");
                 return response;
 
@@ -110,7 +111,10 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                     socket.Close();
                     socket = null;
                 }
-                response.setSocketSendDataResponse(this.ReceiveData());
+                if (response.checkCommand())
+                {
+                    response.setSocketSendDataResponse(this.ReceiveData());
+                }
             }
 
             return response;
@@ -168,7 +172,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             {
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
-                               Logger.ERROR, e, false);
+                               Logger.LOG_LEVEL_ERROR, e, false);
                 response.setResponse("600 " + e.Message + "\r\n");
                 return response;
 
@@ -182,7 +186,10 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                     socket.Close();
                     socket = null;
                 }
-                response.setSocketSendDataResponse(this.ReceiveData());
+                if (response.checkCommand())
+                {
+                    response.setSocketSendDataResponse(this.ReceiveData());
+                }
             }
 
             return response;
@@ -228,7 +235,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             {
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
-                               Logger.ERROR, e, false);
+                               Logger.LOG_LEVEL_ERROR, e, false);
                 response.setResponse("600 " + e.Message + "\r\n");
                 return response;
 
@@ -242,7 +249,10 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                     socket.Close();
                     socket = null;
                 }
-                response.setSocketSendDataResponse(this.ReceiveData());
+                if (response.checkCommand())
+                {
+                    response.setSocketSendDataResponse(this.ReceiveData());
+                }
             }
 
             return response;
@@ -301,7 +311,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             {
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                              System.Reflection.MethodBase.GetCurrentMethod().Name,
-                                             Logger.ERROR, e, false);
+                                             Logger.LOG_LEVEL_ERROR, e, false);
                 response.setResponse("600 " + e.Message + "\r\n");
                 return response;
             }
@@ -352,7 +362,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             {
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                            System.Reflection.MethodBase.GetCurrentMethod().Name,
-                                           Logger.ERROR, e, false);
+                                           Logger.LOG_LEVEL_ERROR, e, false);
                 response.setResponse("599 " + e.Message + "\r\n");
                 return null;
             }
@@ -385,8 +395,6 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
         /// <returns></returns>
         private String ReceiveData()
         {
-            StreamReader reader = new StreamReader(nts, Encoding.GetEncoding("Shift-JIS"));
-
             if (reader.BaseStream.CanRead)
             {
                 StringBuilder result = new StringBuilder();
@@ -399,13 +407,13 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 do
                 {
                     str = reader.ReadLine();
-                    result.AppendLine(str);
+                    result.Append(str + "\r\n");
                 } while (str.EndsWith("\r\n"));
 
 
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
-                               Logger.INFO, result.ToString().Replace("\r\n", ""),false);
+                               Logger.LOG_LEVEL_FTP, result.ToString().Replace("\r\n", ""),false);
                 return result.ToString();
             }
             else
@@ -420,8 +428,6 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 
         private String ReceiveDataNoFTPLog()
         {
-            StreamReader reader = new StreamReader(nts, Encoding.GetEncoding("Shift-JIS"));
-
             if (reader.BaseStream.CanRead)
             {
                 StringBuilder result = new StringBuilder();
@@ -432,13 +438,13 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 do
                 {
                     str = reader.ReadLine();
-                    result.AppendLine(str);
+                    result.Append(str + "\r\n");
                 } while (str.EndsWith("\r\n"));
 
 
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
-                               Logger.EVENT, result.ToString().Replace("\r\n", ""),false);
+                               Logger.LOG_LEVEL_INFO, result.ToString().Replace("\r\n", ""),false);
 
                 return result.ToString();
             }
@@ -467,7 +473,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
-                               Logger.INFO, str ,false); 
+                               Logger.LOG_LEVEL_FTP, str ,false); 
                 return str;
             }
             else
@@ -494,7 +500,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
-                               Logger.EVENT, str , false);
+                               Logger.LOG_LEVEL_INFO, str , false);
                 return str;
             }
             else
@@ -584,7 +590,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 
             Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
-                               Logger.INFO, ">" + logText,false);
+                               Logger.LOG_LEVEL_FTP, ">" + logText,false);
 
             nts.Write(data, 0, data.Length);
         }
@@ -599,7 +605,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 
             Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
-                               Logger.EVENT, ">" + logText, false);
+                               Logger.LOG_LEVEL_INFO, ">" + logText, false);
 
             nts.Write(data, 0, data.Length);
         }
@@ -657,12 +663,13 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 {
                     Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                  System.Reflection.MethodBase.GetCurrentMethod().Name,
-                                 Logger.INFO, "サーバへ接続しています" ,false);
+                                 Logger.LOG_LEVEL_FTP, "サーバへ接続しています" ,false);
 
 
                     //GetHostNameメソッドで　正規のホスト名を取得して指定することで、必要以上の時間をかけてFTPサーバを見つけようとしなくなる
                     tcp.Connect(this.getHostName(fInfo.HostNameOrIp), fInfo.ServerPort);
                     nts = tcp.GetStream();
+                    reader = new StreamReader(nts, Encoding.GetEncoding("Shift-JIS"));
 
 
                     if (this.ReceiveData().StartsWith("220"))
@@ -678,7 +685,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 catch (SocketException e)
                 { 
                     Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
-                                MethodBase.GetCurrentMethod().Name, Logger.ERROR, e,false);
+                                MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, e,false);
                     return false;
                 }
 
@@ -686,7 +693,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             catch (Exception e)
             {
                 Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName,
-                                                  System.Reflection.MethodBase.GetCurrentMethod().Name, Logger.ERROR, e, false);
+                                                  System.Reflection.MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, e, false);
                 return false;
 
 
@@ -722,7 +729,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 else
                 {
                     Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName,
-                                 MethodBase.GetCurrentMethod().Name, Logger.ERROR, "ホスト（IPアドレス）が空になっています" ,false);
+                                 MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, "ホスト（IPアドレス）が空になっています" ,false);
                     return false;
                 }
 
@@ -730,7 +737,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             catch (Exception e)
             {
                 Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName,
-                                 MethodBase.GetCurrentMethod().Name, Logger.ERROR, e ,false);
+                                 MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, e ,false);
                 return false;
 
             }
@@ -779,7 +786,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             catch (Exception e)
             {
                 Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName,
-                                 MethodBase.GetCurrentMethod().Name, Logger.ERROR, e , true);
+                                 MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, e , true);
 
                 return this.FTPConnection();
 
@@ -796,7 +803,6 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             Byte[] data = enc.GetBytes("NOOP\r\n");
             nts.Write(data, 0, data.Length);
 
-            StreamReader reader = new StreamReader(nts);
             StringBuilder result = new StringBuilder();
 
             String str = "";
@@ -804,7 +810,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             do
             {
                 str = reader.ReadLine();
-                result.AppendLine(str);
+                result.Append(str + "\r\n");
             } while (str.EndsWith("\r\n"));
 
 

@@ -1,5 +1,4 @@
 using System;
-using AllaDex.Soft.Development.dream_tools.Dream.FTP.Protocol;
 
 namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 {

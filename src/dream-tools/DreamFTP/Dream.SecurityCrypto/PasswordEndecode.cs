@@ -20,7 +20,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.SecurityCrypto
         //共通鍵生成に必要なパスワード
         private static string insidePasswordKey = @"<INSIDE_PASSWORD_KEY>";
         //ソルト
-        private static string strSalt = @"<SALT>";
+        private static string strSalt = @"<DREAM_TOOLS_SALT>";
         #endregion
 
         /// <summary>

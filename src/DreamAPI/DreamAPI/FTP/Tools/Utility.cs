@@ -9,7 +9,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
 {
     public class Utility
     {
-        private static TimeZoneInfo jstZoneInfo = TimeZoneInfo.FindSystemTimeZoneById("Tokyo Standard Time");
+        private static TimeZoneInfo jstZoneInfo = TimeZoneInfo.CreateCustomTimeZone("Tokyo Standard Time", new TimeSpan(9, 0, 0), "Tokyo Standard Time", "Tokyo Standard Time");
 
         public static string serverPathConvert(string dirPath, string fileName)
         {
@@ -118,7 +118,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                 serverRootPath = serverRootPath.Substring(0, serverRootPath.Length - 1);
             }
 
-            string retPath = serverPath.Replace(serverRootPath, localRootPath);
+            string retPath = localRootPath + serverPath.Substring(serverRootPath.Length);
             retPath = retPath.Replace("/", "\\");
 
             return retPath;

@@ -62,7 +62,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
 
             //XMLがなかったら作成
-            if (!File.Exists(path))
+            if (!System.IO.File.Exists(path))
             {
                 try
                 {
@@ -74,7 +74,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                 }
                 catch (Exception e)
                 {
-                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
                 }
             }
         }
@@ -275,7 +275,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
 
             //XMLがなかったら作成
-            if (!File.Exists(xPath))
+            if (!System.IO.File.Exists(xPath))
             {
                 try
                 {
@@ -287,7 +287,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                 }
                 catch (Exception e)
                 {
-                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
                     return;
                 }
             }
@@ -321,7 +321,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
             catch (Exception e)
             {
-                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
             }
         }
 
@@ -352,7 +352,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
 
             //XMLがなかったら作成
-            if (!File.Exists(xPath))
+            if (!System.IO.File.Exists(xPath))
             {
                 try
                 {
@@ -364,7 +364,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                 }
                 catch (Exception e)
                 {
-                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
                     return;
                 }
             }
@@ -403,7 +403,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
             catch (Exception e)
             {
-                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
             }
         }
 
@@ -434,7 +434,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
 
             //XMLがなかったら作成
-            if (!File.Exists(xPath))
+            if (!System.IO.File.Exists(xPath))
             {
                 try
                 {
@@ -446,7 +446,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                 }
                 catch (Exception e)
                 {
-                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
                     return;
                 }
             }
@@ -509,7 +509,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
             catch (Exception e)
             {
-                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
             }
         }
 
@@ -611,7 +611,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
 
             //XMLがなかったら作成
-            if (!File.Exists(xPath))
+            if (!System.IO.File.Exists(xPath))
             {
                 try
                 {
@@ -623,7 +623,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                 }
                 catch (Exception e)
                 {
-                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                    Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
                     return false;
                 }
             }
@@ -652,7 +652,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
             catch (Exception e)
             {
-                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
                 return false;
             }
 
@@ -846,7 +846,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
             }
             catch (Exception e)
             {
-                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, LogLevel.Error, e, false);
+                Dream.Log.Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Dream.Log.Logger.LOG_LEVEL_ERROR, e, false);
                 rtnList = new ParameterInfoCollection();
             }
 

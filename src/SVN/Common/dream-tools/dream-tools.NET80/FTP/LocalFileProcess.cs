@@ -77,13 +77,13 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 }
                 else
                 {
-                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.ERROR, "フォルダを指定してください");
+                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, "フォルダを指定してください");
                     return new LocalFileInfoCollection();
                 }
             }
             catch(Exception exp)
             {
-                Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.FATAL, exp.Message);
+                Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_FATAL, exp.Message);
                 return new LocalFileInfoCollection();
             }
             
@@ -136,13 +136,13 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 }
                 catch(Exception ex)
                 {
-                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.ERROR, ex.Message + "\n上記のため処理を停止しました");
+                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, ex.Message + "\n上記のため処理を停止しました");
                     return new LocalFileInfoCollection();
                 }
             }
             else
             {
-                Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.ERROR, "指定されたパスに、ファイルもフォルダも存在しませんでした。");
+                Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, "指定されたパスに、ファイルもフォルダも存在しませんでした。");
                 return new LocalFileInfoCollection();
             }
             return infos;
@@ -204,7 +204,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 }
                 else
                 {
-                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.ERROR, "フォルダを指定してください");
+                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, "フォルダを指定してください");
 
                     return new LocalFileInfoCollection();
 
@@ -212,7 +212,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             }
             catch(Exception exp)
             {
-                Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.ERROR, exp);
+                Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, exp);
                 return new LocalFileInfoCollection();
             }
         }
