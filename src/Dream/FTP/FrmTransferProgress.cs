@@ -64,7 +64,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(method);
+                this.Invoke(method);
             }
             else
             {
