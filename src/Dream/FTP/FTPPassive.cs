@@ -269,7 +269,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
         /// <summary>
         /// 転送画面に処理中のファイルを表示する
         /// </summary>
-        private static void setTransferFile(ref FrmTransferProgress f, int count, int total, ServerFileInfo sfi)
+        private static void setTransferFile(FrmTransferProgress f, int count, int total, ServerFileInfo sfi)
         {
             f.setFileCount(count + "/" + total);
             f.setFileName(sfi.FileName);
@@ -298,7 +298,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 }
 
                 ServerFileInfo sfi = fti.ServerFile;
-                setTransferFile(ref f, ++count, ftc.Count, sfi);
+                setTransferFile(f, ++count, ftc.Count, sfi);
 
                 if (sfi.IsDirectory)
                 {
@@ -317,7 +317,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 FileStream stream = new FileStream(fti.LocalFile.LocalDirectoryPath + "\\" + fti.LocalFile.FileName, FileMode.Open, FileAccess.Read);
                 FTPResponse response = this.ExecUploadCommand("STOR " + Utility.serverPathConvert(sfi.ServerDirectoryPath, sfi.FileName), ref socket, ref stream, ref f);
                 stream.Close();
-                if (!response.checkCommand())
+                if (!response.checkCommand() || !response.checkAfterCommand())
                 {
                     return false;
                 }
@@ -348,7 +348,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                     return true;
                 }
 
-                setTransferFile(ref f, ++count, ftc.Count, fti.ServerFile);
+                setTransferFile(f, ++count, ftc.Count, fti.ServerFile);
                 if (!this.downloadFile(fti, f))
                 {
                     return false;
@@ -393,7 +393,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             FTPResponse response = f == null ? this.ExecTempDownloadCommand(command, ref socket, ref stream)
                                              : this.ExecDownloadCommand(command, ref socket, ref stream, ref f);
             stream.Close();
-            return response.checkCommand();
+            return response.checkCommand() && response.checkAfterCommand();
         }
 
         #endregion
