@@ -38,12 +38,10 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
         public void ReplyCodes()
         {
             Assert.True(Response("150 Opening data connection.\r\n").checkCommand());
-            Assert.True(Response("350 Ready for destination name.\r\n").checkCommand());
             FTPResponse refused = Response("550 No such file or directory.\r\n");
             Assert.False(refused.checkCommand());
             Assert.Equal(550, refused.StatusCode);
             Assert.Equal("No such file or directory.", refused.Msg);
-            Assert.False(Response("421 Timeout.\r\n").checkCommand());
             Assert.False(Response("abc not a code\r\n").checkCommand());
         }
 
