@@ -143,7 +143,13 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
             FTPCommand.AddLocalFilePath(a);
             FTPCommand.AddLocalFilePath(Path.Combine(server.Local, "tree"));
             FTPCommand.AddLocalFilePath("/elsewhere/c.txt");
-            Assert.True(FTPCommand.Upload());
+            //作業フォルダと同じ名前で始まる隣のフォルダは対象外
+            string sibling = FtpServer.Write(server.Local + "2", "d.txt", "D");
+            FTPCommand.AddLocalFilePath(sibling);
+            bool uploaded = FTPCommand.Upload();
+            Directory.Delete(server.Local + "2", true);
+            Assert.True(uploaded);
+            Assert.Empty(Directory.GetFiles(server.Root, "d.txt", SearchOption.AllDirectories));
 
             Assert.Equal("A", File.ReadAllText(Path.Combine(server.Root, "a.txt")));
             Assert.Equal("B", File.ReadAllText(Path.Combine(server.Root, "tree/b.txt")));

@@ -104,6 +104,10 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
             Assert.Contains("メソッド名[Method]", text);
             Assert.DoesNotContain("info dropped", text);
 
+            //複数のスレッドから同時に書いても、どの行も失われない
+            System.Threading.Tasks.Parallel.For(0, 1000, i => Logger.Log("Cls", "Method", Logger.LOG_LEVEL_ERROR, "parallel " + i, true));
+            Assert.Equal(1000, File.ReadAllLines(file).Count(l => l.StartsWith("parallel ")));
+
             StringWriter console = new StringWriter();
             TextWriter original = Console.Out;
             Console.SetOut(console);

@@ -90,8 +90,12 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
         [Fact]
         public void ServerWorkDirectory()
         {
+            Directory.CreateDirectory(Path.Combine(server.Root, "a 257 b"));
             Assert.True(FTPFacade.Login());
             Assert.Equal("/", FTPFacade.getServerWorkDirectory());
+            //空白や「257」を含むフォルダ名もそのまま返す
+            FTPFacade.FTPCommand("CWD /a 257 b");
+            Assert.Equal("/a 257 b", FTPFacade.getServerWorkDirectory());
         }
 
         [Fact]
@@ -140,6 +144,30 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
             Assert.Equal("local", File.ReadAllText(Path.Combine(tree, "new/n.txt")));
             Assert.False(File.Exists(Path.Combine(tree, "gone.txt")));
             Assert.False(Directory.Exists(Path.Combine(tree, "olddir")));
+        }
+
+        [Fact]
+        public void LostSessionLogsInAgainOrMirrorFails()
+        {
+            FtpServer.Write(server.Root, "a.txt", "A");
+            string b = FtpServer.Write(server.Local, "b.txt", "B");
+            Assert.True(FTPFacade.Login());
+
+            //サーバが制御接続を閉じても、ログインし直して続ける
+            FTPFacade.FTPCommand("QUIT");
+            Assert.True(FTPFacade.isLogin());
+            Assert.Single(FTPFacade.getServerList("/", true));
+
+            //ログインし直せなければ、ミラーリングは失敗を返す
+            FTPFacade.FTPCommand("QUIT");
+            FTPFacade.FtpInfo().Password = "wrong";
+            FTPFacade.FtpInfo().IsMirroring = true;
+            UploadDirectoriesFilesCollection files = new UploadDirectoriesFilesCollection();
+            files.LocalFiles = FTPFacade.getLocalUpdateDirectoriesWithFiles(b);
+            files.LocalDirectories = new System.Collections.Generic.List<string>();
+            bool cancel = false;
+            Assert.False(FTPFacade.UpdateFiles(ref files, new FrmTransferProgress(), ref cancel));
+            Assert.False(File.Exists(Path.Combine(server.Root, "b.txt")));
         }
 
         [Fact]
@@ -226,6 +254,9 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
                 Assert.True(FTPFacade.Login());
                 FTPFacade.FTPCommand("SYST");
                 Assert.Contains("215", output.Text);
+                //複数行の応答の後も応答がずれない
+                FTPFacade.FTPCommand("FEAT");
+                Assert.Equal("/", FTPFacade.getServerWorkDirectory());
                 FTPFacade.PASVTest("LIST /");
                 Assert.Contains("listed.txt", output.Text);
                 Assert.Contains("226", output.Text);

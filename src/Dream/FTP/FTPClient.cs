@@ -34,6 +34,12 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             finfo = info;
         }
 
+        /// <summary>
+        /// サーバに接続してログインする
+        /// </summary>
+        /// <returns>ログインできたかどうか</returns>
+        public abstract bool FtpLogin();
+
         #region FTP通信処理群
 
         protected FTPResponse ExecFTPCommand(String command , bool isNoFTPLog = false)
@@ -402,13 +408,18 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 
 
                 String str = "";
+                String endCode = null; //複数行の応答(「コード-」で始まる)は「コード 」で始まる行で終わる
 
                 //ログインエラー時に無制限ループが起きるので
                 do
                 {
                     str = reader.ReadLine();
                     result.Append(str + "\r\n");
-                } while (str.EndsWith("\r\n"));
+                    if (endCode == null)
+                    {
+                        endCode = (str.Length > 3 && str[3] == '-') ? str.Substring(0, 3) + " " : "";
+                    }
+                } while (!str.StartsWith(endCode));
 
 
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
@@ -433,13 +444,18 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 StringBuilder result = new StringBuilder();
                 
                 String str = "";
+                String endCode = null; //複数行の応答(「コード-」で始まる)は「コード 」で始まる行で終わる
 
                 //ログインエラー時に無制限ループが起きるので
                 do
                 {
                     str = reader.ReadLine();
                     result.Append(str + "\r\n");
-                } while (str.EndsWith("\r\n"));
+                    if (endCode == null)
+                    {
+                        endCode = (str.Length > 3 && str[3] == '-') ? str.Substring(0, 3) + " " : "";
+                    }
+                } while (!str.StartsWith(endCode));
 
 
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
@@ -650,6 +666,11 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
         {
             try
             {
+                //やり直す前の接続を閉じる
+                if (tcp != null)
+                {
+                    tcp.Close();
+                }
 
                 tcp = new TcpClient(AddressFamily.InterNetwork);
 
@@ -788,7 +809,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                  MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, e , true);
 
-                return this.FTPConnection();
+                return this.FtpLogin();
 
 
 
@@ -806,12 +827,17 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             StringBuilder result = new StringBuilder();
 
             String str = "";
+            String endCode = null; //複数行の応答(「コード-」で始まる)は「コード 」で始まる行で終わる
 
             do
             {
                 str = reader.ReadLine();
                 result.Append(str + "\r\n");
-            } while (str.EndsWith("\r\n"));
+                if (endCode == null)
+                {
+                    endCode = (str.Length > 3 && str[3] == '-') ? str.Substring(0, 3) + " " : "";
+                }
+            } while (!str.StartsWith(endCode));
 
 
             FTPResponse response = new FTPResponse();
@@ -907,9 +933,9 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 String Result = ReceiveData();
                 if (Result.StartsWith("257"))
                 {
-                    Result = Result.Replace("257", "");
+                    Result = Result.Substring(3);
                     Result = Result.Trim();
-                    int pos = Result.IndexOf(" ");
+                    int pos = Result.LastIndexOf("\"");
 
                     if (pos > 0)
                     {

@@ -316,7 +316,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 			{
 				if (FtpInfo().IsMirroring)
 				{
-					return true;
+					return pasv.mirrorUpdate(ref localFiles, ref f, ref cancelFlag);
 				}
 				LocalFileInfoCollection lficFlat = new LocalFileInfoCollection();
 				lficFlat = localFiles.LocalFiles;

@@ -32,7 +32,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
         /// サーバに接続してログインする
         /// </summary>
         /// <returns>ログインできたかどうか</returns>
-        public bool FtpLogin()
+        public override bool FtpLogin()
         {
             if (!this.FTPConnection() || !this.ExecFTPCommand("USER " + fInfo.UserName).checkCommand())
             {
@@ -54,6 +54,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
         /// <returns>データ通信用ソケット(失敗時はnull)</returns>
         private Socket getPasvSocket()
         {
+            Socket socket = null;
             try
             {
                 FTPResponse response = this.ExecFTPCommand("PASV");
@@ -66,7 +67,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 String ip = m.Groups[1].Value + "." + m.Groups[2].Value + "." + m.Groups[3].Value + "." + m.Groups[4].Value;
                 int port = int.Parse(m.Groups[5].Value) * 256 + int.Parse(m.Groups[6].Value);
 
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 socket.ReceiveTimeout = fInfo.TimeSpan;
                 socket.SendTimeout = fInfo.TimeSpan;
                 socket.Connect(IPAddress.Parse(ip), port);
@@ -76,6 +77,10 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             {
                 Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                  MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, e, false);
+                if (socket != null)
+                {
+                    socket.Close();
+                }
                 return null;
             }
         }
@@ -152,10 +157,26 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             sfi.StrPermission = m.Groups[2].Value;
             sfi.Permission = Utility.getPermission(sfi.StrPermission);
             sfi.FileSize = long.Parse(m.Groups[3].Value);
-            //「MMM dd HH:mm」と「MMM dd  yyyy」の二つの形式
-            sfi.LastUpdateDate = DateTime.ParseExact(Regex.Replace(m.Groups[4].Value, @"\s+", " "),
-                                                     new String[] { "MMM d H:mm", "MMM d yyyy" },
-                                                     CultureInfo.InvariantCulture, DateTimeStyles.None);
+            //「MMM dd HH:mm」(年の無い直近の日時)と「MMM dd  yyyy」の二つの形式
+            String date = Regex.Replace(m.Groups[4].Value, @"\s+", " ");
+            if (!date.Contains(":"))
+            {
+                sfi.LastUpdateDate = DateTime.ParseExact(date, "MMM d yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None);
+            }
+            else
+            {
+                //年の無い日時は未来にならない直近の年のもの(今年に無い2月29日なら前のうるう年)
+                DateTime lastUpdate;
+                for (int year = DateTime.Now.Year; year > DateTime.Now.Year - 8; year--)
+                {
+                    if (DateTime.TryParseExact(year + " " + date, "yyyy MMM d H:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out lastUpdate)
+                        && lastUpdate <= DateTime.Now.AddDays(1))
+                    {
+                        sfi.LastUpdateDate = lastUpdate;
+                        break;
+                    }
+                }
+            }
             sfi.FileName = m.Groups[5].Value;
             sfi.ServerDirectoryPath = path;
             return sfi;

@@ -29,6 +29,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.Log
 		private static bool isAppend = true;	//追記フラグ
 		private static FileStream fStream = null;	//出力ファイル
 		private static StreamWriter sWriter = null;	//ファイルライター
+		private static readonly object fileLock = new object();	//ファイル出力の排他(複数スレッドからのログ)
 
 		#endregion
 
@@ -182,20 +183,23 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.Log
 		/// <param name="noMessagebox">メッセージボックスなしフラグ</param>
 		private static void FileWithConsoleWrite(string msgboxMsg,string msg, int level, bool noMessagebox)
 		{
-			setOutputFile();
-			if (sWriter != null)
+			lock (fileLock)
 			{
-				sWriter.WriteLine(msg);
-			}
-			if (FTPFacade.LogInfo().IsConsoleWrite)
-			{
-				Console.WriteLine(msg);
-				if (level >= Logger.LOG_LEVEL_WARN && !noMessagebox)
+				setOutputFile();
+				if (sWriter != null)
 				{
-					MessageBox.Show(msgboxMsg);
+					sWriter.WriteLine(msg);
 				}
+				if (FTPFacade.LogInfo().IsConsoleWrite)
+				{
+					Console.WriteLine(msg);
+					if (level >= Logger.LOG_LEVEL_WARN && !noMessagebox)
+					{
+						MessageBox.Show(msgboxMsg);
+					}
+				}
+				closeOutputFile();
 			}
-			closeOutputFile();
 		}
 
 		/// <summary>
@@ -213,12 +217,15 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.Log
 				if(FTPFacade.LogInfo().IsFTPCommunicationOutput)
 				{
 					//FTP通信記録がONの場合
-					Logger.setOutputFile();
-					if (Logger.sWriter != null)
+					lock (fileLock)
 					{
-						Logger.sWriter.WriteLine(msg);
+						Logger.setOutputFile();
+						if (Logger.sWriter != null)
+						{
+							Logger.sWriter.WriteLine(msg);
+						}
+						Logger.closeOutputFile();
 					}
-					Logger.closeOutputFile();
 				}
 			}
 		}

@@ -69,7 +69,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             }
 
             //パーミッションチェック
-            string s = "" + permission;
+            string s = permission.ToString("000"); //オーナーが0でも3桁で見る
             int c = 0;//カウント
             foreach (char ch in s.ToCharArray())
             {

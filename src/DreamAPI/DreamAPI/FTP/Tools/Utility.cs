@@ -85,7 +85,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
         {
             string[] patternChars = { @"+", @".", @"{", @"}", @"(", @")", @"[", @"]", @"^", "$" };
 
-            localRootPath = System.IO.Path.GetFullPath(localRootPath);
+            localRootPath = System.IO.Path.GetFullPath(localRootPath).TrimEnd('\\', '/');
             localPath = System.IO.Path.GetFullPath(localPath);
 
             localRootPath = localRootPath.Replace("\\", @"\\");
@@ -94,7 +94,8 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                 localRootPath = localRootPath.Replace(patternChar, @"\" + patternChar);
             }
             
-            if (Regex.IsMatch(localPath, localRootPath))
+            //ルートフォルダそのものか、その配下のパスだけ(名前が同じで始まる隣のフォルダは除く)
+            if (Regex.IsMatch(localPath, "^" + localRootPath + @"([\\/]|$)"))
             {
                 return true;
             }
