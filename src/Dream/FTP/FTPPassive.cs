@@ -166,11 +166,12 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             else
             {
                 //年の無い日時は未来にならない直近の年のもの(今年に無い2月29日なら前のうるう年)
+                DateTime now = DateTime.Now;
                 DateTime lastUpdate;
-                for (int year = DateTime.Now.Year; year > DateTime.Now.Year - 8; year--)
+                for (int year = now.Year; year > now.Year - 8; year--)
                 {
                     if (DateTime.TryParseExact(year + " " + date, "yyyy MMM d H:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out lastUpdate)
-                        && lastUpdate <= DateTime.Now.AddDays(1))
+                        && lastUpdate <= now.AddDays(1))
                     {
                         sfi.LastUpdateDate = lastUpdate;
                         break;
