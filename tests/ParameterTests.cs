@@ -31,7 +31,7 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
             LogInfo log = new LogInfo();
             log.IsConsoleWrite = false;
             log.LogDirectory = dir;
-            log.LogOutputLevel = 4;
+            log.LogOutputLevel = Logger.LOG_LEVEL_FATAL;
             FTPFacade.LogInfo(log);
         }
 
@@ -70,7 +70,7 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
             Assert.Equal("秘密pass", read.FtpInfo.Password);
             Assert.Equal(dir, read.LogInfo.LogDirectory);
             Assert.False(read.LogInfo.IsConsoleWrite);
-            Assert.Equal(4, read.LogInfo.LogOutputLevel);
+            Assert.Equal(Logger.LOG_LEVEL_FATAL, read.LogInfo.LogOutputLevel);
 
             //現在のプロファイルをそのIDで上書きする
             FTPFacade.FtpInfo().UserName = "user2";

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Reflection;
 using System.Windows.Forms;
 using AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools;
+using AllaDex.Soft.Development.dream_tools.Dream.Log;
 
 namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 {
@@ -44,7 +45,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             //ログ情報
             string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             FTPFacade.LogInfo().LogDirectory = path;
-            FTPFacade.LogInfo().LogOutputLevel = 2;
+            FTPFacade.LogInfo().LogOutputLevel = Logger.LOG_LEVEL_WARN;
         }
 
         public static void Clear()

@@ -453,13 +453,13 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 
 						tim.Stop();
 						double sTime = (double)tim.ElapsedTicks / Stopwatch.Frequency;
-						Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, 999, "削除が完了しました" + sTime.ToString(), false);
+						Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_FTP, "削除が完了しました" + sTime.ToString(), false);
 						f.setStatus("削除終了:　所要時間：" + Utility.ToRoundDown(sTime, 3).ToString() + "秒");
 					}
 				}
 				catch (Exception ex)
 				{
-					Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, 3, ex.Message, false);
+					Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_ERROR, ex.Message, false);
 					return false;
 				}
 				return returnCode;

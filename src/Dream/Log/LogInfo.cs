@@ -9,7 +9,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.Log
 		private string logDirectory;
 		private bool isConsoleWrite = true;
 		private bool isFTPCommunicationOutput;
-		private int logOutputLevel = 3;
+		private int logOutputLevel = Logger.LOG_LEVEL_ERROR;
 		#endregion
 
 		#region プロパティ

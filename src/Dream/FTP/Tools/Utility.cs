@@ -150,7 +150,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                     sfi.IsDirectory = true;
                     sfi.ServerDirectoryPath = convertLocalIntoServerPath(lfi.LocalDirectoryPath + "\\" + lfi.FileName, localRootPath, serverRootPath);
                     sfi.FileName = lfi.FileName;
-                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, 0, "転送用パス（ディレクトリ版）作成：" + lfi.LocalDirectoryPath + "\\" + lfi.FileName + "\n" + "リプレイスローカルパス：" + localRootPath + "\n" + "リプレイスサーバパス：" + serverRootPath, false);
+                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_DEBUG, "転送用パス（ディレクトリ版）作成：" + lfi.LocalDirectoryPath + "\\" + lfi.FileName + "\n" + "リプレイスローカルパス：" + localRootPath + "\n" + "リプレイスサーバパス：" + serverRootPath, false);
                 }
                 else
                 {
@@ -159,7 +159,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                     sfi.ServerDirectoryPath = convertLocalIntoServerPath(lfi.LocalDirectoryPath, localRootPath, serverRootPath);
                     sfi.FileName = lfi.FileName;
                     sfi.FileSize = lfi.FileSize;
-                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, 0, "転送用パス（ファイル版）作成：" + lfi.LocalDirectoryPath + "\\" + lfi.FileName + "\n" + "リプレイスローカルパス：" + localRootPath + "\n" + "リプレイスサーバパス：" + serverRootPath, false);
+                    Logger.Log(MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name, Logger.LOG_LEVEL_DEBUG, "転送用パス（ファイル版）作成：" + lfi.LocalDirectoryPath + "\\" + lfi.FileName + "\n" + "リプレイスローカルパス：" + localRootPath + "\n" + "リプレイスサーバパス：" + serverRootPath, false);
                 }
                 fti.LocalFile = lfi;
                 fti.ServerFile = sfi;
