@@ -211,10 +211,10 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                         value = fTPRow["LogOutputLevel"].ToString();
                         if (!value.Equals(""))
                         {
-                            int port = 0;
-                            if (int.TryParse(value, out port))
+                            int level = 0;
+                            if (int.TryParse(value, out level))
                             {
-                                FTPFacade.LogInfo().LogOutputLevel = port;
+                                FTPFacade.LogInfo().LogOutputLevel = level;
                             }
                         }
                     }
@@ -798,10 +798,10 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP.Tools
                         value = fTPRow["LogOutputLevel"].ToString();
                         if (!value.Equals(""))
                         {
-                            int port = 0;
-                            if (int.TryParse(value, out port))
+                            int level = 0;
+                            if (int.TryParse(value, out level))
                             {
-                                logInfo.LogOutputLevel = port;
+                                logInfo.LogOutputLevel = level;
                             }
                         }
                     }
