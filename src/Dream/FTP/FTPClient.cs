@@ -482,10 +482,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             if (reader.BaseStream.CanRead)
             {
 
-                String str = "";
-
-
-                    str = reader.ReadToEnd();
+                String str = reader.ReadToEnd();
 
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
@@ -509,10 +506,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             if (reader.BaseStream.CanRead)
             {
 
-                String str = "";
-
-
-                str = reader.ReadToEnd();
+                String str = reader.ReadToEnd();
 
                 Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
@@ -552,7 +546,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                     totalTransfer += len;
                     stream.Write(buff, 0, len);
 
-                    f.setProgressIncrement((int)(((double)totalTransfer / (double)size) * 100));
+                    f.setProgressIncrement((int)(((double)totalTransfer / size) * 100));
                     f.setTransferVolume("総バイト " + size + " 中 " + totalTransfer.ToString() +" バイト 受信完了");
                 }
 
@@ -602,7 +596,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 
             Byte[] data = enc.GetBytes(str + "\r\n");
 
-            String logText = str.StartsWith("PASS ", StringComparison.OrdinalIgnoreCase) ? "PASS ****" : str.ToString();
+            String logText = str.StartsWith("PASS ", StringComparison.OrdinalIgnoreCase) ? "PASS ****" : str;
 
             Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
@@ -617,7 +611,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
             System.Text.Encoding enc = System.Text.Encoding.GetEncoding("Shift-JIS");
             Byte[] data = enc.GetBytes(str + "\r\n");
 
-            String logText = str.StartsWith("PASS ", StringComparison.OrdinalIgnoreCase) ? "PASS ****" : str.ToString();
+            String logText = str.StartsWith("PASS ", StringComparison.OrdinalIgnoreCase) ? "PASS ****" : str;
 
             Logger.Log(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName,
                                System.Reflection.MethodBase.GetCurrentMethod().Name,
@@ -640,7 +634,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
                 totalTransfer += len;
                 nts.Write(buff, 0, len);
 
-                f.setProgressIncrement((int)(((double)totalTransfer / (double)fileSize) * 100));
+                f.setProgressIncrement((int)(((double)totalTransfer / fileSize) * 100));
                 f.setTransferVolume("総バイト " + fileSize + " 中 " + totalTransfer.ToString() + " バイト 転送完了");
             }
 
@@ -978,8 +972,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
         /// <returns></returns>
         public String Command(String str)
         {
-            String tmp = ExecFTPCommand(str ,false).Msg;
-            return tmp;
+            return ExecFTPCommand(str ,false).Msg;
         }
 
 

@@ -245,8 +245,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 		/// <returns>更新用ファイルリスト</returns>
 		public static LocalFileInfoCollection getLocalUpdateDirectoriesWithFiles(string path)
 		{
-			LocalFileInfoCollection lfic = LocalFileProcess.makeLocalFiles(path);
-			return lfic;
+			return LocalFileProcess.makeLocalFiles(path);
 		}
 
 		/// <summary>
@@ -297,8 +296,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 					return pasv.mirrorUpdate(ref localFiles, ref f, ref cancelFlag);
 				}
 
-				LocalFileInfoCollection lficFlat = new LocalFileInfoCollection();
-				lficFlat = localFiles.LocalFiles;
+				LocalFileInfoCollection lficFlat = localFiles.LocalFiles;
 
 				foreach (string tmpPath in localFiles.LocalDirectories)
 				{
@@ -318,8 +316,7 @@ namespace AllaDex.Soft.Development.dream_tools.Dream.FTP
 				{
 					return pasv.mirrorUpdate(ref localFiles, ref f, ref cancelFlag);
 				}
-				LocalFileInfoCollection lficFlat = new LocalFileInfoCollection();
-				lficFlat = localFiles.LocalFiles;
+				LocalFileInfoCollection lficFlat = localFiles.LocalFiles;
 				foreach (string tmpPath in localFiles.LocalDirectories)
 				{
 					lficFlat.AddRange(getLocalUpdateDirectoriesWithFiles(tmpPath));
