@@ -92,7 +92,7 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
             return path;
         }
 
-        /// <summary>表示されたフォームを待ち、そのスレッドで操作する</summary>
+        /// <summary>表示されたフォームを待ち、Loadが終わってから(アイドル時に)そのスレッドで操作する</summary>
         public static Thread OnForm<T>(Action<T> action) where T : Form
         {
             Thread th = new Thread(delegate()
@@ -103,7 +103,17 @@ namespace AllaDex.Soft.Development.dream_tools.Tests
                     Thread.Sleep(50);
                     form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
                 }
-                form.Invoke(new MethodInvoker(delegate { action(form); }));
+                //MonoではLoad中からVisibleになり、InvokeもLoad中に走りうる
+                form.Invoke(new MethodInvoker(delegate
+                {
+                    EventHandler idle = null;
+                    idle = delegate
+                    {
+                        Application.Idle -= idle;
+                        action(form);
+                    };
+                    Application.Idle += idle;
+                }));
             });
             th.Start();
             return th;
